@@ -1,0 +1,13 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+
+/// <summary>
+/// Serializable pair of a number and a timer.
+/// </summary>
+[System.Serializable]
+public class Loan
+{
+	public int num;
+	public float timer;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class OrderItem : ShopItem
+{
+    public int groupNum;
+    public int itemNum;
+}

@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+
+[global::System.Serializable]
+public class Times : object
+{
+    public string name;
+
+    public Light[] lights;
+
+    /// <summary>
+    /// Each Vector2 goes with the light at the same index in lights.
+    /// </summary>
+    public Vector2[] intensity;
+
+    public Vector2 hours;
+
+    public Color dirLight;
+
+    public GameObject[] objs;
+
+    public Color winColor;
+
+    public Material winMaterial;
+
+    public Color guiColor;
+}
