@@ -40,6 +40,13 @@ public static class Program
 		reader.IsBackground = true;
 		reader.Start();
 		Console.WriteLine("Commands: look, tap NAME [X Z], hold NAME SECONDS, swipe DX, press TEXT [N], click X Y, type TEXT [N], back, wait SECONDS, pause, resume, quit");
+		while (Application.loadedLevelName != "Main")
+		{
+			Run(0.2f);
+			Console.Write(Screen());
+		}
+		Run(0.5f);
+		Console.Write(Screen());
 		while (!Host.quit)
 		{
 			string line;
@@ -185,7 +192,9 @@ public static class Program
 			default:
 				return "unknown command " + w[0];
 		}
-		if (!paused) Run(0.5f);
+		if (paused) return "";
+		Run(0.5f);
+		while (Application.loadedLevelName != "Main" && !Host.quit) Frame();
 		return "";
 	}
 

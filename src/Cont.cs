@@ -119,7 +119,7 @@ public class Cont : MonoBehaviour {
     //Sync
     private WWW www;
     private string[] syncLog;
-    string server = "http://game.example/simulator/sync/";
+    public string server = "http://game.example/simulator/sync/";
     private bool csync;
     private byte[] key = Encoding.UTF8.GetBytes("CHANGEME");
     private byte[] iv = Encoding.UTF8.GetBytes("CHANGEIV");

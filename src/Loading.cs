@@ -10,7 +10,7 @@ public class Loading : MonoBehaviour {
 	public string[] saves;
 	
 	 string[] syncLog;
-	 string server="http://game-sync.example/simulator/sync/";
+	public string server="http://game-sync.example/simulator/sync/";
 	
 	IEnumerator Start() {			
 		StartCoroutine(TextLoading());

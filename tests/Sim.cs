@@ -10,12 +10,30 @@ static class Sim
 {
 	public static string prefs;
 
-	// A fresh app on a new PlayerPrefs file (or on the given one).
+	// A fresh app on a new PlayerPrefs file (or on the given one), run until the room is open.
 	public static void Boot(string file = null)
 	{
 		prefs = file ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".json");
 		Program.realTime = false;
 		Program.Start(prefs);
+		Run(1.5f);
+	}
+
+	// A new game with the tutorial done.
+	public static Cont Play(string name = "Alice")
+	{
+		Boot();
+		Do("type " + name, "press Next", "press Next", "press Next", "press Next", "press Let's go!");
+		return Cont.use;
+	}
+
+	// Restarts the app on the same save, its date moved the given hours back.
+	public static void Restart(double hoursBack = 0)
+	{
+		Do("quit");
+		DateTime d = DateTime.Now.AddHours(-hoursBack);
+		PlayerPrefs.SetString("date", d.Year + ";" + d.DayOfYear + ";" + d.Hour + ";" + d.Minute + ";" + d.Second + ";");
+		Boot(prefs);
 	}
 
 	public static void Run(float seconds) { Program.Run(seconds); }
@@ -26,4 +44,6 @@ static class Sim
 	}
 
 	public static bool Shows(string text) { return Host.gui.Exists(e => e.text.Contains(text)); }
+
+	public static string Text(int line) { return Localization.GetText(line); }
 }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -104,6 +105,7 @@ namespace UnityEngine
 	{
 		public static string path = "playerprefs.json";
 		static Dictionary<string, JsonElement> values;
+		static readonly JsonSerializerOptions plain = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, WriteIndented = true };
 
 		static Dictionary<string, JsonElement> All()
 		{
@@ -117,7 +119,7 @@ namespace UnityEngine
 		static void Set(string key, object v)
 		{
 			All()[key] = JsonSerializer.SerializeToElement(v);
-			File.WriteAllText(path, JsonSerializer.Serialize(values));
+			File.WriteAllText(path, JsonSerializer.Serialize(values, plain));
 		}
 
 		public static bool HasKey(string key) { return All().ContainsKey(key); }
@@ -145,7 +147,7 @@ namespace UnityEngine
 
 		public static void DeleteKey(string key)
 		{
-			if (All().Remove(key)) File.WriteAllText(path, JsonSerializer.Serialize(values));
+			if (All().Remove(key)) File.WriteAllText(path, JsonSerializer.Serialize(values, plain));
 		}
 	}
 

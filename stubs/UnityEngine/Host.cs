@@ -146,7 +146,7 @@ namespace UnityEngine
 		static void Remove(Object o, bool callbacks)
 		{
 			GameObject g = o as GameObject;
-			if (g == null)
+			if (ReferenceEquals(g, null))
 			{
 				Component c = (Component)o;
 				if (callbacks && c is MonoBehaviour && c.gameObject.activeInHierarchy) Sleep((MonoBehaviour)c);

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -118,7 +119,7 @@ namespace UnityEngine
 	{
 		public static string ToJson(object obj)
 		{
-			return Serializer.Write(obj.GetType(), obj).ToJsonString();
+			return Serializer.Write(obj.GetType(), obj).ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
 		}
 
 		public static object FromJson(string json, Type type)
