@@ -490,7 +490,7 @@ public static class Scenes
 			Named(Event<MainEvent>(230, 128, Answer(0, "BuyAquarium"), Close())),
 			Named(Event<MainEvent>(177, 212, Answer(0, "BuyProduct", 0), Answer(181, "EventStart", 4), Close())),
 			Named(Event<MainEvent>(181, 214, Answer(0, "BuyProduct", 1), Answer(0, "BuyProduct", 2), Answer(82, "UseNootrop"), Close())),
-			Named(Event<MainEvent>(215, 235, Answer(0, "ShowAd", 9), Answer(0, "BuyProduct", 8), Answer(0, "BuyProduct", 9), Answer(0, "BuyProduct", 3), Answer(0, "BuyProduct", 4), Close())),
+			Named(Event<MainEvent>(215, 235, Answer(0, "ShowAd", 9), Answer(0, "BuyProduct", 9), Answer(0, "BuyProduct", 10), Answer(0, "BuyProduct", 3), Answer(0, "BuyProduct", 4), Close())),
 			Named(Event<MainEvent>(261, 262, Answer(12, "Reset"), Answer(4, "ResetText", 1))),
 			Named(Event<MainEvent>(183, 0, Answer(0, "Cat"), Close())),
 			Named(Event<MainEvent>(210, 0, Answer(13, "Revil"), Answer(12, "Reset"))),
@@ -583,14 +583,11 @@ public static class Scenes
 		c.menuButtons[6].eventsNum = 15;
 
 		// The store's products; their titles and prices come from the store stand-in's catalogue.
-		// Ten of them (the 10 ₽ gift, donation 9, comes through ShowAd): Save pads each count
-		// with digits below the product count, so an eleventh would pad with "10".
-		string[] ids = { "speed_hour", "nootropics_3", "nootropics_10", "money_15000", "money_50000", "cat", "revival", "immortality", "money_2000", "money_5000" };
-		string[] prices = { "$0.99", "$1.99", "$4.99", "$9.99", "$19.99", "$2.99", "$0.99", "$9.99", "$1.99", "$4.99" };
-		int[] donate = { 1, 2, 3, 4, 5, 6, 7, 8, 10, 11 };
-		int[] titles = { 291, 292, 293, 294, 295, 296, 297, 298, 300, 301 };
-		Vector2[] answers = { new Vector2(3, 0), new Vector2(4, 0), new Vector2(4, 1), new Vector2(5, 3), new Vector2(5, 4), new Vector2(7, 0), new Vector2(9, 0), new Vector2(9, 1), new Vector2(5, 1), new Vector2(5, 2) };
-		int[] previous = { -1, -1, 1, 9, 3, -1, -1, 6, -1, 8 };
+		string[] ids = { "speed_hour", "nootropics_3", "nootropics_10", "money_15000", "money_50000", "cat", "revival", "immortality", "gift_10", "money_2000", "money_5000" };
+		string[] prices = { "$0.99", "$1.99", "$4.99", "$9.99", "$19.99", "$2.99", "$0.99", "$9.99", "$0.99", "$1.99", "$4.99" };
+		int[] donate = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11 };
+		Vector2[] answers = { new Vector2(3, 0), new Vector2(4, 0), new Vector2(4, 1), new Vector2(5, 3), new Vector2(5, 4), new Vector2(7, 0), new Vector2(9, 0), new Vector2(9, 1), Vector2.zero, new Vector2(5, 1), new Vector2(5, 2) };
+		int[] previous = { -1, -1, 1, 10, 3, -1, -1, 6, -1, -1, 9 };
 		purchaser.products = new Purchaser.ProductClass[ids.Length];
 		for (int i = 0; i < ids.Length; i++)
 		{
@@ -600,7 +597,7 @@ public static class Scenes
 			p.donateNum = donate[i];
 			p.menuNum = answers[i];
 			p.prNum = previous[i];
-			Store.catalogue[ids[i]] = new[] { Localization.GetText(titles[i]), prices[i] };
+			Store.catalogue[ids[i]] = new[] { Localization.GetText(291 + i), prices[i] };
 		}
 
 		// The rest

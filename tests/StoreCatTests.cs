@@ -97,7 +97,7 @@ public class StoreCatTests
 			Sim.Do("pause", "resume");
 			Assert.InRange(Cont.use.data.speedTime, 3590, 3600);
 			Assert.Equal(Sim.Text(177), Cont.use.helpText[0]);
-			Assert.Equal("1011010000", Counts());
+			Assert.Equal("10110100000", Counts());
 			Sim.Do("press OK", "press Menu", "press " + Sim.Text(12), "press " + Sim.Text(12));
 			Sim.Run(6);
 			Cont n = Cont.use;
