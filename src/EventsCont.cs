@@ -198,7 +198,7 @@ public class EventsCont : MonoBehaviour
     {
         Cont.use.data.events[6] = 5;
         Cont.use.data.spice = true;
-        StartCoroutine(CloseDoor(events[6].door));
+        FullEnd(events[6].door);
     }
 
     public void CoffeeShop()
@@ -206,7 +206,7 @@ public class EventsCont : MonoBehaviour
         Cont.use.data.events[13] = 2;
         Cont.use.data.coffeeMachine = true;
         Cont.use.specialObjects[2].SetActive(true);
-        StartCoroutine(CloseDoor(events[13].door));
+        FullEnd(events[13].door);
     }
 
     public void Candy()
