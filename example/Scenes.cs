@@ -253,11 +253,13 @@ public static class Scenes
 		c.windowRenderer = Shown("Glass", 0, 0, 0.05f, windowObject).GetComponent<Renderer>();
 		c.cloud = Shown("Clouds", 0, 0, 0.1f, windowObject).GetComponent<Renderer>();
 
-		GameObject doorObject = Shown("Door", 1.5f, 0.5f, -2.5f, room);
+		// The door sits at 0 in its frame: a knock shakes it along its local z.
+		GameObject doorObject = Shown("Door", 0, 0, 0, Make("DoorFrame", 1.5f, 0.5f, -2.5f, room));
 		Box(doorObject, 1.2f, 2.5f, 0.2f, "Click");
 		c.door = doorObject.AddComponent<Door>();
 		c.door.a = doorObject.AddComponent<Animation>();
-		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -3.5f);
+		// The player walks to z -4 at most: PlayerBypass holds a walking player there.
+		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -4);
 
 		GameObject lampObject = Shown("Lamp", 0, 3, -5, room);
 		Box(lampObject, 0.6f, 0.6f, 0.6f, "Click");
