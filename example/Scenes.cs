@@ -276,8 +276,8 @@ public static class Scenes
 		info.title = Localization.GetText(357);
 		info.text = Localization.GetText(358);
 
-		GameObject bypass = Make("PlayerBypass", 0, 1, -3.5f, room);
-		Box(bypass, 4, 3, 1, "Untagged", true);
+		GameObject bypass = Make("PlayerBypass", -1, 1, -3, room);
+		Box(bypass, 2, 3, 2, "Untagged", true);
 		bypass.AddComponent<PlayerBypass>();
 
 		c.aquarium = Shown("Aquarium", 2.5f, 0.3f, -2.8f, room);

@@ -36,7 +36,7 @@ public class CameraCont : MonoBehaviour
     {
         scrollStat = Screen.width < Screen.height;
         
-        if (!smooth)
+        if (!smooth && !customPos)
         {
             if (!Cont.use.shop)
             {
