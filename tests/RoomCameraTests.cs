@@ -25,6 +25,7 @@ public class RoomCameraTests : IDisposable
 		Host.AddScene("Main", () => new GameObject("Date").AddComponent<Date>());
 		Sim.Run(1.5f);
 		Date.at = null;
+		if (Cont.use.helpText[0] != "") Sim.Do("press OK");
 		return Cont.use;
 	}
 
