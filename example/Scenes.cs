@@ -201,6 +201,7 @@ public static class Scenes
 
 		// Cont
 		c.cTime = -1;
+		c.server = Program.server;
 		c.helpText = new[] { "", "" };
 		c.player = player;
 		c.pc = pc;

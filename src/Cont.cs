@@ -1844,7 +1844,7 @@ public class Cont : MonoBehaviour {
                             if (www.text == "userexists") {
                                 error = true;
                                 Error(Localization.GetText(274));
-                            } else {
+                            } else if (!error) {
                                 syncLog[1] = www.text;
                             }
                         }

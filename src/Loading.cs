@@ -29,7 +29,7 @@ public class Loading : MonoBehaviour {
 				WWW www= new WWW(url);
 				yield return www;
 				
-				if (string.IsNullOrEmpty(www.error)) {
+				if (string.IsNullOrEmpty(www.error) && www.text!="logerror") {
 					
 					if(www.text!=syncLog[2]){
 						

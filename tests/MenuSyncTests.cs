@@ -170,4 +170,212 @@ public class MenuSyncTests
 		Assert.True(Sim.Shows(Sim.Text(197)));
 		Assert.Equal(0, Host.exceptions);
 	}
+
+	// The sync stand-in started as a process on a free loopback port; the game is pointed at it.
+	sealed class Server : IDisposable
+	{
+		static readonly HttpClient http = new HttpClient();
+		readonly Process p;
+		readonly string url = Free(), data = Path.Combine(Path.GetTempPath(), "sync-" + Guid.NewGuid() + ".json");
+
+		public Server()
+		{
+			ProcessStartInfo i = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true };
+			i.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "SyncServer.dll"));
+			i.ArgumentList.Add(new Uri(url).Port.ToString());
+			i.ArgumentList.Add(data);
+			ManualResetEventSlim up = new ManualResetEventSlim();
+			p = Process.Start(i);
+			p.OutputDataReceived += (o, e) => up.Set();
+			p.BeginOutputReadLine();
+			Assert.True(up.Wait(20000));
+			Program.server = url;
+		}
+
+		public string Get(string query) { return http.GetStringAsync(url + query).Result; }
+
+		public void Dispose()
+		{
+			p.Kill();
+			p.WaitForExit();
+			File.Delete(data);
+			Program.server = "http://127.0.0.1:8090/";
+		}
+	}
+
+	static string Free()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+		l.Stop();
+		return url;
+	}
+
+	// Runs frames in real time until done (the game waits on real requests) or the time is up.
+	static bool Wait(Func<bool> done, int ms = 10000)
+	{
+		Stopwatch w = Stopwatch.StartNew();
+		while (!done() && w.ElapsedMilliseconds < ms)
+		{
+			Sim.Run(0.1f);
+			Thread.Sleep(10);
+		}
+		return done();
+	}
+
+	static void Restart()
+	{
+		Sim.Restart();
+		Assert.True(Wait(() => Application.loadedLevelName == "Main"));
+		Sim.Run(1.5f);
+	}
+
+	// A game logged in as "ann" (kept as the Loading screen finds it).
+	static void Synced(string name, string pass)
+	{
+		Sim.Play(name);
+		PlayerPrefs.SetString("sync", "ann;" + pass + ";;");
+		Restart();
+	}
+
+	static void OpenSync() { Sim.Do("press Menu", "press About the game", "press Sync", "press OK", "press Settings", "press Sync"); }
+
+	static string LoggedIn() { return string.Format(Sim.Text(277), "ann"); }
+
+	[Fact]
+	public void TheSyncEntryAppearsOnceTheAboutWindowOffersIt()
+	{
+		Menu("Settings");
+		Assert.False(Sim.Shows(Sim.Text(243)));
+		Sim.Do("back", "press About the game", "press Sync");
+		Assert.True(Sim.Shows(Sim.Text(359)));
+		Sim.Do("press OK", "press Settings", "press Sync");
+		Assert.True(Sim.Shows(Sim.Text(267)) && Sim.Shows(Sim.Text(244)));
+		Assert.Equal(0, Host.exceptions);
+	}
+
+	[Fact]
+	public void RegisterKeepsTheServersPasswordAndATakenLoginIsAnError()
+	{
+		using (Server s = new Server())
+		{
+			Sim.Play();
+			OpenSync();
+			Sim.Do("press Register", "type ann", "press OK");
+			Assert.True(Wait(() => Sim.Shows(LoggedIn() + "\n" + Sim.Text(273))));
+			Sim.Do("quit");
+			Assert.NotEqual("logerror", s.Get("getNum.php?log=ann&pass=" + PlayerPrefs.GetString("sync").Split(';')[1]));
+			Sim.Play();
+			OpenSync();
+			Sim.Do("press Register", "type ann", "press OK");
+			Assert.True(Wait(() => Sim.Shows(Sim.Text(274))));
+			Assert.Equal(0, Host.exceptions);
+		}
+	}
+
+	[Fact]
+	public void LogInRightShowsTheLoginAndWrongKeepsTheSaveWhole()
+	{
+		using (Server s = new Server())
+		{
+			string pass = s.Get("reg.php?log=ann");
+			Sim.Play("Bob");
+			OpenSync();
+			Sim.Do("press Log in", "type wrong", "type ann 2", "press OK");
+			Assert.False(Wait(() => Sim.Shows(LoggedIn()), 1000));
+			Restart();
+			Assert.Equal("Bob", Cont.use.data.name);
+			OpenSync();
+			Sim.Do("press Log in", "type " + pass, "type ann 2", "press OK");
+			Assert.True(Wait(() => Sim.Shows(LoggedIn())));
+			Assert.Equal(0, Host.exceptions);
+		}
+	}
+
+	[Fact]
+	public void ChangePasswordKeepsTheNewOneAndAFailedChangeKeepsTheOld()
+	{
+		using (Server s = new Server())
+		{
+			Synced("Ann", s.Get("reg.php?log=ann"));
+			OpenSync();
+			Sim.Do("press Change password", "type secret", "press OK");
+			Assert.True(Wait(() => Sim.Shows(LoggedIn())));
+			Assert.NotEqual("logerror", s.Get("getNum.php?log=ann&pass=secret"));
+			s.Get("chpass.php?log=ann&pass=secret&npass=other");
+			Sim.Do("back", "press Sync", "press Change password", "type mine", "press OK");
+			Wait(() => false, 1000);
+			Sim.Do("quit");
+			Assert.StartsWith("ann;secret;", PlayerPrefs.GetString("sync"));
+			Assert.Equal(0, Host.exceptions);
+		}
+	}
+
+	[Fact]
+	public void LogOutForgetsTheLoginAndTheNextStartKeepsTheSave()
+	{
+		using (Server s = new Server())
+		{
+			Synced("Ann", s.Get("reg.php?log=ann"));
+			OpenSync();
+			Sim.Do("press Log out");
+			Restart();
+			Assert.Equal(";;;", PlayerPrefs.GetString("sync"));
+			Assert.Equal("Ann", Cont.use.data.name);
+			Assert.Equal(0, Host.exceptions);
+		}
+	}
+
+	[Fact]
+	public void EachActivityChangeAndPurchaseUploadsTheSave()
+	{
+		using (Server s = new Server())
+		{
+			string num = "getNum.php?log=ann&pass=" + s.Get("reg.php?log=ann");
+			Synced("Ann", num.Substring(24));
+			string n = s.Get(num);
+			Sim.Do("tap PC", "press Work");
+			Assert.True(Wait(() => s.Get(num) != n));
+			Assert.Contains("\"Ann\"", s.Get(num.Replace("getNum", "get1")));
+			Sim.Run(1.5f);
+			n = s.Get(num);
+			Sim.Do("tap PC", "press Food", "press Noodles (50 ₽)", "press Yes");
+			Assert.True(Wait(() => s.Get(num) != n));
+			Sim.Run(1.5f);
+			Sim.Do("quit");
+			Assert.EndsWith(";" + s.Get(num) + ";", PlayerPrefs.GetString("sync"));
+			Assert.Equal(0, Host.exceptions);
+		}
+	}
+
+	[Fact]
+	public void TheLoadingScreenFetchesASaveUploadedFromAnotherInstall()
+	{
+		using (Server s = new Server())
+		{
+			string pass = s.Get("reg.php?log=ann");
+			Synced("Ann", pass);
+			Sim.Do("tap PC", "press Work");
+			Assert.True(Wait(() => s.Get("getNum.php?log=ann&pass=" + pass) != ""));
+			Synced("Zed", pass);
+			Assert.Equal("Ann", Cont.use.data.name);
+			Assert.Equal(0, Host.exceptions);
+		}
+	}
+
+	[Fact]
+	public void WithNoServerTheErrorWindowShowsAndNothingHangs()
+	{
+		Program.server = Free();
+		try
+		{
+			Synced("Ann", "x");
+			OpenSync();
+			Sim.Do("press Register", "type ann", "press OK");
+			Assert.True(Wait(() => Sim.Shows(Sim.Text(276))));
+			Assert.Equal(0, Host.exceptions);
+		}
+		finally { Program.server = "http://127.0.0.1:8090/"; }
+	}
 }
