@@ -257,7 +257,7 @@ public static class Scenes
 		Box(doorObject, 1.2f, 2.5f, 0.2f, "Click");
 		c.door = doorObject.AddComponent<Door>();
 		c.door.a = doorObject.AddComponent<Animation>();
-		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -3.5f);
+		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -4);
 
 		GameObject lampObject = Shown("Lamp", 0, 3, -5, room);
 		Box(lampObject, 0.6f, 0.6f, 0.6f, "Click");
@@ -418,7 +418,7 @@ public static class Scenes
 		desk.co = pcCo;
 		desk.actionNum = 4;
 		desk.saveNum = 1;
-		desk.ib = Lamp("DeskLampLight", 0, 0, 0, false, deskLamp).gameObject;
+		desk.ib = Lamp("DeskLampLight", 0, 0, 0, true, deskLamp).gameObject;
 
 		// The bed, its lamp, the pillows
 		GameObject bedObject = Shown("Bed", 3, 0, -4.5f, room);
