@@ -181,6 +181,7 @@ public class PC : MonoBehaviour {
 				} else {
 					go.x = 4;
 				}
+				co.actions [0].actions [2].enabled = true;
 				co.actions [0].actions [2].aboutNum = 0;
 				co.actions [0].actions [2].about = string.Format (Localization.GetText(36), go.x);
 			}
