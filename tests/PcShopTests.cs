@@ -29,6 +29,7 @@ public class PcShopTests
 		foreach (char k in keys) Sim.Do(k == 'O' ? "press Owned" : "press Ordered");
 	}
 
+	// Restarts with no daily event due and any window (e.g. the daily gift) closed.
 	static Cont Restart(double hours)
 	{
 		Cont.use.data.lastEventDay = DateTime.Now.DayOfYear;
