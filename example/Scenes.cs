@@ -259,7 +259,6 @@ public static class Scenes
 		Box(doorObject, 1.2f, 2.5f, 0.2f, "Click");
 		c.door = doorObject.AddComponent<Door>();
 		c.door.a = doorObject.AddComponent<Animation>();
-		// The player walks to z -4 at most: PlayerBypass holds a walking player there.
 		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -4);
 
 		GameObject lampObject = Shown("Lamp", 0, 3, -5, room);
@@ -421,7 +420,7 @@ public static class Scenes
 		desk.co = pcCo;
 		desk.actionNum = 4;
 		desk.saveNum = 1;
-		desk.ib = Lamp("DeskLampLight", 0, 0, 0, false, deskLamp).gameObject;
+		desk.ib = Lamp("DeskLampLight", 0, 0, 0, true, deskLamp).gameObject;
 
 		// The bed, its lamp, the pillows
 		GameObject bedObject = Shown("Bed", 3, 0, -4.5f, room);
@@ -441,7 +440,7 @@ public static class Scenes
 		side.co = bedCo;
 		side.actionNum = 2;
 		side.saveNum = 0;
-		side.ib = Lamp("BedsideLampLight", 0, 0, 0, false, bedLamp).gameObject;
+		side.ib = Lamp("BedsideLampLight", 0, 0, 0, true, bedLamp).gameObject;
 		c.pillowCoof = new[] { 0.5f, 1, 1.5f, 2 };
 		c.pillowTex = Textures("pillow0", "pillow1", "pillow2", "pillow3", "pillow0_back", "pillow1_back", "pillow2_back", "pillow3_back");
 		c.pillows = new[] { Shown("BedPillow", 0.8f, 0.6f, 0, bedObject), Shown("SparePillow1", 0, 0, 0), Shown("SparePillow2", 0, 0.2f, 0), Shown("SparePillow3", 0, 0.4f, 0) };
