@@ -257,7 +257,7 @@ public static class Scenes
 		Box(doorObject, 1.2f, 2.5f, 0.2f, "Click");
 		c.door = doorObject.AddComponent<Door>();
 		c.door.a = doorObject.AddComponent<Animation>();
-		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -3.5f);
+		Clicks(doorObject, c, true).customTarget = new Vector3(1.5f, 0.97f, -4);
 
 		GameObject lampObject = Shown("Lamp", 0, 3, -5, room);
 		Box(lampObject, 0.6f, 0.6f, 0.6f, "Click");
@@ -489,7 +489,7 @@ public static class Scenes
 			Named(about),
 			Named(Event<MainEvent>(230, 128, Answer(0, "BuyAquarium"), Close())),
 			Named(Event<MainEvent>(177, 212, Answer(0, "BuyProduct", 0), Answer(181, "EventStart", 4), Close())),
-			Named(Event<MainEvent>(181, 214, Answer(0, "BuyProduct", 1), Answer(0, "BuyProduct", 2), Answer(82, "UseNootrop"), Close())),
+			Named(Event<MainEvent>(181, 214, Answer(0, "BuyProduct", 1), Answer(0, "BuyProduct", 2), Answer(0, "UseNootrop"), Close())),
 			Named(Event<MainEvent>(215, 235, Answer(0, "BuyProduct", 8), Answer(0, "BuyProduct", 9), Answer(0, "BuyProduct", 10), Answer(0, "BuyProduct", 3), Answer(0, "BuyProduct", 4), Close())),
 			Named(Event<MainEvent>(261, 262, Answer(12, "Reset"), Answer(4, "ResetText", 1))),
 			Named(Event<MainEvent>(183, 0, Answer(0, "Cat"), Close())),
