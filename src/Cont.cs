@@ -1932,7 +1932,7 @@ public class Cont : MonoBehaviour {
             if (i % 4 == 0 || i == 0) {
                 productSave += Purchaser.use.products[i / 4].save; 
             } else {
-                productSave += UnityEngine.Random.Range(0, Purchaser.use.products.Length);
+                productSave += UnityEngine.Random.Range(0, 10);
             }
         }
         if (syncLog != null && syncLog.Length > 3) {
