@@ -491,7 +491,7 @@ public static class Scenes
 			Named(about),
 			Named(Event<MainEvent>(230, 128, Answer(0, "BuyAquarium"), Close())),
 			Named(Event<MainEvent>(177, 212, Answer(0, "BuyProduct", 0), Answer(181, "EventStart", 4), Close())),
-			Named(Event<MainEvent>(181, 214, Answer(0, "BuyProduct", 1), Answer(0, "BuyProduct", 2), Answer(82, "UseNootrop"), Close())),
+			Named(Event<MainEvent>(181, 214, Answer(0, "BuyProduct", 1), Answer(0, "BuyProduct", 2), Answer(0, "UseNootrop"), Close())),
 			Named(Event<MainEvent>(215, 235, Answer(0, "ShowAd", 9), Answer(0, "BuyProduct", 9), Answer(0, "BuyProduct", 10), Answer(0, "BuyProduct", 3), Answer(0, "BuyProduct", 4), Close())),
 			Named(Event<MainEvent>(261, 262, Answer(12, "Reset"), Answer(4, "ResetText", 1))),
 			Named(Event<MainEvent>(183, 0, Answer(0, "Cat"), Close())),
