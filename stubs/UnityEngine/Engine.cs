@@ -125,7 +125,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return All().ContainsKey(key); }
 		public static void SetString(string key, string v) { Set(key, v); }
 		public static void SetInt(string key, int v) { Set(key, v); }
-		public static void SetFloat(string key, float v) { Set(key, v); }
 
 		public static string GetString(string key)
 		{
@@ -137,12 +136,6 @@ namespace UnityEngine
 		{
 			JsonElement e;
 			return All().TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : 0;
-		}
-
-		public static float GetFloat(string key)
-		{
-			JsonElement e;
-			return All().TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : 0;
 		}
 
 		public static void DeleteKey(string key)
