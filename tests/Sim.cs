@@ -38,9 +38,14 @@ static class Sim
 
 	public static void Run(float seconds) { Program.Run(seconds); }
 
+	// Runs the example's commands; a test fails on any exception logged.
 	public static void Do(params string[] lines)
 	{
-		foreach (string l in lines) Assert.Equal("", Program.Do(l));
+		foreach (string l in lines)
+		{
+			Assert.Equal("", Program.Do(l));
+			Assert.Equal(0, Host.exceptions);
+		}
 	}
 
 	public static bool Shows(string text) { return Host.gui.Exists(e => e.text.Contains(text)); }
