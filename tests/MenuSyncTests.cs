@@ -11,14 +11,18 @@ using Xunit;
 
 public class MenuSyncTests
 {
-	static Cont Menu(params string[] path)
+	static Cont Menu(params string[] path) { return Menu(-1, path); }
+
+	// Opens the menu entries of a new game, at this local hour (-1: the machine's).
+	static Cont Menu(int hour, params string[] path)
 	{
-		Cont c = Sim.Play("Ann");
+		Cont c = Sim.Play("Ann", hour);
 		Sim.Do("press Menu");
 		foreach (string p in path) Sim.Do("press " + p);
 		return c;
 	}
 
+	// By day: the night tints the GUI.
 	static bool Green(string text) { return Host.gui.Exists(e => e.kind == "button" && e.text == text && e.color == Color.green); }
 
 	[Fact]
@@ -37,7 +41,7 @@ public class MenuSyncTests
 	[Fact]
 	public void SoundIsOnAtFirstAndTheEntryTurnsItOff()
 	{
-		Cont c = Menu("Settings");
+		Cont c = Menu(12, "Settings");
 		Assert.True(c.a.isPlaying && Green("Sound"));
 		Sim.Do("press Sound");
 		Assert.False(c.a.isPlaying || Green("Sound"));
@@ -63,7 +67,7 @@ public class MenuSyncTests
 	{
 		foreach (int low in new[] { 1, 2 })
 		{
-			Cont c = Menu("Settings", "Auto mode");
+			Cont c = Menu(12, "Settings", "Auto mode");
 			Assert.True(c.data.autoMode && Green("Auto mode"));
 			c.player.states[low].current = 1000;
 			Sim.Restart();
@@ -75,7 +79,7 @@ public class MenuSyncTests
 	[Fact]
 	public void NotificationsAreScheduledOnQuitAndCancelledAtStart()
 	{
-		Cont c = Menu("Settings", "Device", "Notifications");
+		Cont c = Menu(12, "Settings", "Device", "Notifications");
 		Assert.True(Green("Notifications") && PlayerPrefs.GetInt("push") == 1);
 		Sim.Do("back", "back", "back", "tap Bed");
 		Sim.Run(5);

@@ -80,7 +80,7 @@ public class PcShopTests
 	[Fact]
 	public void InternetRefillsMoodAndGamesAreRefusedOnModelOne()
 	{
-		Cont c = Sim.Play();
+		Cont c = Sim.Play("Alice", 12);
 		float[] r = Rates(c);
 		Sim.Do("tap PC", "press Leisure", "press Internet");
 		Assert.Equal(r[2] * -2, c.player.states[2].coof, 4);
@@ -124,9 +124,9 @@ public class PcShopTests
 	[Fact]
 	public void ASaveMadeInAnActivityStartsInItAndPaysTheWorkDoneAway()
 	{
-		Cont c = Sim.Play();
+		Cont c = Sim.Play("Alice", 12);
 		Sim.Do("tap PC", "press Work");
-		int money = c.data.money + (DateTime.Now.AddHours(-1).Day != DateTime.Now.Day ? 50 : 0);
+		int money = c.data.money;
 		c = Restart(1);
 		Sim.Run(1);
 		Assert.Equal(2, c.player.cAction);

@@ -141,7 +141,7 @@ public class RoomCameraTests : IDisposable
 	[Fact]
 	public void TheMainLampLightsTheNightAndWithoutItTheDarkOffersNightVisionAndLight()
 	{
-		Sim.Play();
+		Sim.Play("Alice", 12);
 		Cont c = StartAt(20, 2);
 		Assert.Equal(1, c.cTime);
 		Assert.False(c.data.lamp);
@@ -234,6 +234,7 @@ public class RoomCameraTests : IDisposable
 	{
 		Cont c = Sim.Play();
 		Func<bool> dark = () => { c.GetSleepStat(); return c.sleepStat; };
+		c.data.lamp = false;
 		c.cTime = 0;
 		c.data.windowOpen = false;
 		Assert.True(dark());

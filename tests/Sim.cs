@@ -9,20 +9,32 @@ using Xunit;
 static class Sim
 {
 	public static string prefs;
+	static readonly string zone = Environment.GetEnvironmentVariable("TZ");
 
-	// A fresh app on a new PlayerPrefs file (or on the given one), run until the room is open.
-	public static void Boot(string file = null)
+	// A fresh app on a new PlayerPrefs file (or on the given one), run until the room is open. A new
+	// file starts the test's clock: at this local hour, else at the machine's.
+	public static void Boot(string file = null, int hour = -1)
 	{
+		if (file == null) Hour(hour);
 		prefs = file ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".json");
 		Program.realTime = false;
 		Program.Start(prefs);
 		Run(1.5f);
 	}
 
-	// A new game with the tutorial done.
-	public static Cont Play(string name = "Alice")
+	// The game reads the machine's clock in the process's zone: moves that zone so the local hour is
+	// this one (Etc/GMT-N is UTC+N), or back to the machine's with -1.
+	static void Hour(int hour)
 	{
-		Boot();
+		int k = (hour - DateTime.UtcNow.Hour + 36) % 24 - 12;
+		Environment.SetEnvironmentVariable("TZ", hour < 0 ? zone : "Etc/GMT" + (k < 0 ? "+" : "-") + Math.Abs(k));
+		TimeZoneInfo.ClearCachedData();
+	}
+
+	// A new game with the tutorial done.
+	public static Cont Play(string name = "Alice", int hour = -1)
+	{
+		Boot(null, hour);
 		Do("type " + name, "press Next", "press Next", "press Next", "press Next", "press Let's go!");
 		return Cont.use;
 	}
