@@ -176,7 +176,9 @@ public static class Program
 				Frame();
 				break;
 			case "wait":
-				Run(Number(w[1]));
+				// While paused, real time passes with no frames, as in the app switcher.
+				if (paused) Thread.Sleep((int)(Number(w[1]) * 1000));
+				else Run(Number(w[1]));
 				return "";
 			case "pause":
 				Host.Pause(true);
@@ -195,6 +197,8 @@ public static class Program
 		if (paused) return "";
 		Run(0.5f);
 		while (Application.loadedLevelName != "Main" && !Host.quit) Frame();
+		// A level that has just come back runs as it does after the start's loading.
+		if (Time.timeSinceLevelLoad < 0.5f && !Host.quit) Run(0.5f);
 		return "";
 	}
 

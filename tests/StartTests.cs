@@ -16,6 +16,14 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ACommandThatReloadsTheGameLeavesTheNextOneItsScreen()
+	{
+		Sim.Play();
+		Sim.Do("press Menu", "press Start over", "press Start over", "type Max");
+		Assert.True(Sim.Shows(Sim.Text(282)) && Sim.Shows("Max"));
+	}
+
+	[Fact]
 	public void ASaveLoadsWithTheSameData()
 	{
 		Cont c = Sim.Play("Bob");

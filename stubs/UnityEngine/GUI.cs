@@ -46,7 +46,7 @@ namespace UnityEngine
 			GuiEntry e = new GuiEntry();
 			e.kind = kind;
 			e.rect = r;
-			e.text = text;
+			e.text = text ?? "";
 			e.color = c;
 			Host.drawing.Add(e);
 		}
