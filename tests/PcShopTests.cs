@@ -413,6 +413,22 @@ public class PcShopTests
 	}
 
 	[Fact]
+	public void AFigurePlacedAfterAPosterIsKept()
+	{
+		Cont c = Sim.Play();
+		c.data.shop[1].items[0].stat = true;
+		Shop();
+		Sim.Do("press Owned");
+		Card("poster0");
+		Sim.Do("press Use", "tap PosterSlot0", "press OK");
+		Shop();
+		Sim.Do("press Owned");
+		Card("robot");
+		Sim.Do("press Use", "press arrow_right", "press OK");
+		Assert.Equal(new[] { 0, 1, 0, 0, 0 }, c.data.figures);
+	}
+
+	[Fact]
 	public void AFigureIsPlacedWithTheArrowsRemovedAndBackRestoresIt()
 	{
 		Cont c = Sim.Play();
