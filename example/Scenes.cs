@@ -223,7 +223,7 @@ public static class Scenes
 		day.name = "Day";
 		day.lights = new[] { Lamp("Sun", -2, 4, 0, true) };
 		day.intensity = new[] { new Vector2(0.3f, 1.2f) };
-		day.hours = new Vector2(7, 20);
+		day.hours = new Vector2(9, 16);
 		day.dirLight = new Color(0.9f, 0.9f, 0.85f);
 		day.objs = new[] { Shown("DaySky", 0, 2, 0, room) };
 		day.winMaterial = new Material("window_day");
@@ -232,7 +232,7 @@ public static class Scenes
 		night.name = "Night";
 		night.lights = new[] { Lamp("Moon", -2, 4, 0, true) };
 		night.intensity = new[] { new Vector2(0.1f, 0.3f) };
-		night.hours = new Vector2(7, 20);
+		night.hours = new Vector2(9, 16);
 		night.dirLight = new Color(0.2f, 0.2f, 0.35f);
 		night.objs = new[] { Shown("Stars", 0, 2, 0, room) };
 		night.winMaterial = new Material("window_night");
@@ -433,7 +433,7 @@ public static class Scenes
 		bedCo.actions = new[] {
 			Branch(57,
 				Act<ChildAction>(58, 59, "PillowRotate", control, 0, false),
-				Act<ChildAction>(60, 0, "PillowRemove", control, 0, false)),
+				Act<ChildAction>(60, 0, "PillowRemove", control)),
 			Act<MainActions>(62, 66, "Sleep", playerObject, 3),
 			Act<MainActions>(83, 85, "LampTurn", bedLamp, 0, false) };
 		lamp side = bedLamp.AddComponent<lamp>();
@@ -537,6 +537,9 @@ public static class Scenes
 		events.events[0].loan = events.events[1].loan = true;
 		events.events[0].minMoney = 500;
 		events.events[1].minMoney = 2000;
+		events.events[4].minMoney = events.events[16].minMoney = 200;
+		events.events[9].minMoney = 300;
+		events.events[14].minMoney = 150;
 		events.events[2].previousEventCheck = new[] { new Vector3(0, 1, 1) };
 		events.events[3].additionCondition = 1;
 		events.events[6].additionCondition = 3;

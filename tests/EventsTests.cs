@@ -205,6 +205,14 @@ public class EventsTests
 	}
 
 	[Fact]
+	public void AnEventThatCostsMoneyWaitsForThatMoney()
+	{
+		Ready(0, 4, 9, 14, 16).money = 100;
+		Sim.Run(10.5f);
+		Assert.Equal(0, Cont.use.data.cEvent);
+	}
+
+	[Fact]
 	public void EventsKeepToTheirConditions()
 	{
 		GameData d = Sim.Play().data;

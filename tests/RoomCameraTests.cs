@@ -95,6 +95,17 @@ public class RoomCameraTests : IDisposable
 	}
 
 	[Fact]
+	public void APillowRemovedInSleepLeavesEveryRateAsAwakeOnWaking()
+	{
+		Cont c = Sim.Play();
+		c.data.shop[0].items[0].stat = true;
+		c.data.pillow = 1;
+		float[] awake = Rates(c.player);
+		Sim.Do("tap Bed", "wait 2", "press Sleep", "tap Bed", "press Pillow", "press Remove", "tap Floor 0 -6", "wait 2");
+		Assert.Equal(awake, Rates(c.player));
+	}
+
+	[Fact]
 	public void APillowFlipsAfterADayOfSleepOnItAlsoWhileAwayAndComesOff()
 	{
 		Cont c = Sim.Play();
@@ -212,7 +223,8 @@ public class RoomCameraTests : IDisposable
 		Assert.True(c.specialObjects[0].activeSelf && !c.specialObjects[1].activeSelf);
 		Sim.Run(1);
 		Assert.True(c.cloud.material.mainTextureOffset.x > 0);
-		c = StartAt(200, 23);
+		Assert.Equal(1, StartAt(172, 23).cTime);
+		c = StartAt(200, 20);
 		Assert.Equal(0, c.cTime);
 		Assert.Null(GameObject.Find("Clouds"));
 		c.ChangeDay();
