@@ -1797,11 +1797,12 @@ public class Cont : MonoBehaviour {
                 Debug.Log("syncing");
                 csync = true;
                 Save();
-                WWW swww = new WWW(Uri.EscapeUriString(string.Format(server + "set.php?log={0}&pass={1}&s1={2}&s2={3}&s3={4}", syncLog[0], syncLog[1], PlayerPrefs.GetString("pl"), PlayerPrefs.GetString("date"), PlayerPrefs.GetString("assembly-info"))));
+                WWW swww = new WWW(string.Format(server + "set.php?log={0}&pass={1}&s1={2}&s2={3}&s3={4}", Uri.EscapeDataString(syncLog[0]), Uri.EscapeDataString(syncLog[1]), Uri.EscapeDataString(PlayerPrefs.GetString("pl")), Uri.EscapeDataString(PlayerPrefs.GetString("date")), Uri.EscapeDataString(PlayerPrefs.GetString("assembly-info"))));
                 yield return swww;
                 if (string.IsNullOrEmpty(swww.error)) {
                     syncLog[2] = swww.text;
                 }
+                swww.Dispose();
                 yield return new WaitForSeconds(1);
                 csync = false;
             }
@@ -1825,11 +1826,11 @@ public class Cont : MonoBehaviour {
                 selectName = 0;
                 string url = null;
                 if (oldsn == 3) { // регистрация
-                    url = Uri.EscapeUriString(string.Format(server + "reg.php?log={0}", syncLog[0]));
+                    url = string.Format(server + "reg.php?log={0}", Uri.EscapeDataString(syncLog[0]));
                 } else if (oldsn == 4 || oldsn == 0) { // получение номера без привязки
-                    url = Uri.EscapeUriString(string.Format(server + "getNum.php?log={0}&pass={1}", syncLog[0], syncLog[1]));
+                    url = string.Format(server + "getNum.php?log={0}&pass={1}", Uri.EscapeDataString(syncLog[0]), Uri.EscapeDataString(syncLog[1]));
                 } else if (oldsn == 5) { // смена пароля
-                    url = Uri.EscapeUriString(string.Format(server + "chpass.php?log={0}&pass={1}&npass={2}", syncLog[0], syncLog[1], syncLog[3]));
+                    url = string.Format(server + "chpass.php?log={0}&pass={1}&npass={2}", Uri.EscapeDataString(syncLog[0]), Uri.EscapeDataString(syncLog[1]), Uri.EscapeDataString(syncLog[3]));
                 }
                 url += "&t=" + UnityEngine.Random.value; // чтоб не было вопросов к кэшу
                 www = new WWW(url);

@@ -23,7 +23,7 @@ public class Loading : MonoBehaviour {
 				
 				// Check					
 				string url=null;
-				url=System.Uri.EscapeUriString(string.Format(server+"getNum.php?log={0}&pass={1}",syncLog[0], syncLog[1]));
+				url=string.Format(server+"getNum.php?log={0}&pass={1}",System.Uri.EscapeDataString(syncLog[0]), System.Uri.EscapeDataString(syncLog[1]));
 				url+="&t="+Random.value;
 				
 				WWW www= new WWW(url);
@@ -40,7 +40,7 @@ public class Loading : MonoBehaviour {
 						for(var i=0; i<saves.Length ; i++){	
 							
 							//from server
-							url=System.Uri.EscapeUriString(string.Format(server+"get{2}.php?log={0}&pass={1}",syncLog[0], syncLog[1], i+1));
+							url=string.Format(server+"get{2}.php?log={0}&pass={1}",System.Uri.EscapeDataString(syncLog[0]), System.Uri.EscapeDataString(syncLog[1]), i+1);
 							url+="&t="+Random.value;
 							
 							www = new WWW(url);
@@ -48,6 +48,8 @@ public class Loading : MonoBehaviour {
 							
 							if (string.IsNullOrEmpty(www.error)) {
 								PlayerPrefs.SetString(saves[i], www.text);
+							}else{
+								syncLog[2]="";
 							}
 							
 							

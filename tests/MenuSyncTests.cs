@@ -358,14 +358,39 @@ public class MenuSyncTests
 	{
 		using (Server s = new Server())
 		{
-			string pass = s.Get("reg.php?log=ann");
-			Synced("Ann", pass);
+			s.Get("chpass.php?log=ann&pass=" + s.Get("reg.php?log=ann") + "&npass=p%26s%231");
+			Synced("Ann & Co #1", "p&s#1");
 			Sim.Do("tap PC", "press Work");
-			Assert.True(Wait(() => s.Get("getNum.php?log=ann&pass=" + pass) != ""));
-			Synced("Zed", pass);
-			Assert.Equal("Ann", Cont.use.data.name);
+			Assert.True(Wait(() => s.Get("getNum.php?log=ann&pass=p%26s%231") != ""));
+			Synced("Zed", "p&s#1");
+			Assert.Equal("Ann & Co #1", Cont.use.data.name);
 			Assert.Equal(0, Host.exceptions);
 		}
+	}
+
+	[Fact]
+	public void ASaveThatFailsToDownloadKeepsTheOldNumber()
+	{
+		Program.server = Free();
+		HttpListener l = new HttpListener { Prefixes = { Program.server } };
+		l.Start();
+		// Answers the save number 9 and fails every save download; ends when the listener closes.
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			while (true)
+			{
+				HttpListenerContext x = l.GetContext();
+				x.Response.StatusCode = x.Request.Url.AbsolutePath.EndsWith("getNum.php") ? 200 : 500;
+				x.Response.Close(new byte[] { (byte)'9' }, false);
+			}
+		});
+		try
+		{
+			Synced("Ann", "x");
+			Assert.Equal("ann;x;;", PlayerPrefs.GetString("sync"));
+			Assert.Equal(0, Host.exceptions);
+		}
+		finally { l.Close(); Program.server = "http://127.0.0.1:8090/"; }
 	}
 
 	[Fact]
