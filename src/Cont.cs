@@ -1981,8 +1981,8 @@ public class Cont : MonoBehaviour {
             float o = 0;
             int i = 0;
             while (i < player.states.Length) {
-                if (player.states[i].coof > 0) {
-                    t = (float)(player.states[i].current / player.states[i].coof);
+                if (player.states[i].coof > 0 || (data.doorEvent > 0 && i == 2)) {
+                    t = (float)(player.states[i].current / (data.doorEvent > 0 && i == 2 ? Mathf.Abs(player.states[i].coof * 100) : player.states[i].coof));
                     if (t < o || o == 0) {
                         o = t;
                     }

@@ -66,12 +66,13 @@ public class Player : MonoBehaviour
 					{
 						states[i].current -= TimeCont.use.diffInSeconds * states[i].coof;
 					}
-					// current / coof is negative here and gives how many seconds ago the need ran
+					// current / rate is negative here and gives how many seconds ago the need ran
 					// out; the most negative one is kept, so deadState is the need that emptied
 					// first.
-					if (states[i].current < 0 && (states[i].current / states[i].coof) < minTime)
+					float rate = (c.data.doorEvent > 0 && i == 2) ? Mathf.Abs(states[i].coof * 100) : states[i].coof;
+					if (states[i].current < 0 && (states[i].current / rate) < minTime)
 					{
-						minTime = (float)(states[i].current / states[i].coof);
+						minTime = (float)(states[i].current / rate);
 						deadState = i;
 					}
 				}

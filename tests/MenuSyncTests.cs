@@ -96,6 +96,10 @@ public class MenuSyncTests
 			Assert.Contains(t, all);
 		Sim.Boot(Sim.prefs);
 		Assert.Empty(NotificationManager.scheduled);
+		Cont.use.data.doorEvent = 1;
+		Sim.Run(1);
+		Sim.Do("quit");
+		Assert.Contains(NotificationManager.scheduled, n => n.Value.EndsWith(Sim.Text(101)) && n.Key < TimeSpan.FromHours(1));
 		Assert.Equal(0, Host.exceptions);
 	}
 

@@ -61,6 +61,12 @@ public class NeedsFoodTests
 		Assert.Equal(T(281), Cont.use.helpText[0]);
 		Assert.Equal(200, Cont.use.data.money);
 		Assert.Equal(0, Cont.use.data.nootrop);
+		// Someone knocking drains mood 100 times faster: a full mood ran out 2592 s after leaving.
+		Cont.use.data.doorEvent = 1;
+		double lived = Cont.use.data.allTime;
+		Sim.Restart(1);
+		Assert.True(Cont.use.player.dead);
+		Assert.InRange(Cont.use.data.allTime, lived + 2585, lived + 2595);
 		Assert.Equal(0, Host.exceptions);
 	}
 
