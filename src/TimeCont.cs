@@ -66,11 +66,11 @@ public class TimeCont : MonoBehaviour
                     {
                         this.time[2] = 0;
                         this.time[1]++;
-                        // The year wraps on day 365 when the year divides by 4, or day 366 when it
-                        // leaves remainder 1, and other years never wrap here.
-                        if ((this.time[1] >= 365 && this.time[0] % 4 == 0) || (this.time[1] >= 366 && this.time[0] % 4 == 1))
+                        // The year wraps to day 1 after its last day, 366 in a leap year and 365
+                        // in others.
+                        if (this.time[1] > (DateTime.IsLeapYear(this.time[0]) ? 366 : 365))
                         {
-                            this.time[1] = 0;
+                            this.time[1] = 1;
                             this.time[0]++;
                         }
                     }
@@ -144,9 +144,10 @@ public class TimeCont : MonoBehaviour
                 diff[1] -= 1;
             }
             diff[1] -= oldTime[1];
+            // A borrowed year, and each whole year below, has the length of the saved date's year.
             if (diff[1] < 0)
             {
-                if (diff[0] % 4 == 0)
+                if (!DateTime.IsLeapYear(oldTime[0]))
                 {
                     diff[1] += 365;
                 }
@@ -159,7 +160,7 @@ public class TimeCont : MonoBehaviour
             diff[0] -= oldTime[0];
             // For example, 1 day, 2 hours and 30 seconds give 86400 + 7200 + 30 = 93630.
             diffInSeconds = diff[4] + (diff[3] * 60) + (diff[2] * 3600) + (diff[1] * 86400);
-            if (diff[0] % 4 == 0)
+            if (!DateTime.IsLeapYear(oldTime[0]))
             {
                 diffInSeconds += diff[0] * 31536000;
             }
