@@ -116,6 +116,7 @@ public class Poster : MonoBehaviour
 
         if (pStat >= 0)
         {
+            r.enabled = true;
             r.material.SetTexture("_MainTex", Cont.use.pc.item[1].item[pStat].tex);
         }else{
             r.enabled = false;
