@@ -345,7 +345,7 @@ public class ClickObject : MonoBehaviour
 
                                     GUI.DrawTexture(new Rect(c.cCurrect.x + Cont.guiX * 0.65f - Cont.guiX * cS, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.4f, Cont.guiX * 0.4f), t);
                                                     
-                                    GUI.color = new Color(1, 1, 1, GUI.color.a);
+                                    GUI.color = new Color(1, 1, 1, c.cTime == 0 ? GUI.color.a / 1.5f : GUI.color.a);
                                 }
 
                                 if (select)
