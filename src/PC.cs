@@ -40,6 +40,8 @@ public class PC : MonoBehaviour {
 		ActivatePC ();
 		yield return new WaitForEndOfFrame();
 		if (c.player.cAction == 2) {
+			// Update has already turned the PC on in this frame; its start animation is stopped.
+			anim [pcNum].Stop ();
 			Color col = anim [pcNum].GetComponent<MeshRenderer> ().material.color;
 			// Alpha zero hides the screen overlay that the "startPC" animation would otherwise
 			// fade out.
