@@ -1,7 +1,7 @@
 // Stand-ins for the outside code the scripts name: ads (Advertisement keeps the id), the
 // notification plugin (keeps the list of scheduled notifications), the tweening plugin (iTween
-// really moves and turns the object over the given seconds), UnityScript's parseFloat, the
-// Boo runtime namespace, and the night-vision camera effect (a behaviour that does nothing).
+// really moves and turns the object over the given seconds), UnityScript's parseFloat and the
+// night-vision camera effect (a behaviour that does nothing).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,14 +37,6 @@ namespace UnityScript.Lang
 	public static class UnityBuiltins
 	{
 		public static float parseFloat(float value) { return value; }
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	// The scripts only name this namespace.
-	static class RuntimeServices
-	{
 	}
 }
 
