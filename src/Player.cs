@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 public class Player : MonoBehaviour
 {
@@ -913,7 +912,7 @@ public class Player : MonoBehaviour
 	public void PlusStateFromCurrent(float v, int s)
 	{
 		// Adds v percent of the need's current percent, e.g. v 50 at 40% gives 20 steps.
-		StartCoroutine(PlusStates(s, (int)(UnityBuiltins.parseFloat(v) / 100f * UnityBuiltins.parseFloat(Percent(states[s])))));
+		StartCoroutine(PlusStates(s, (int)(v / 100f * Percent(states[s]))));
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 // Stand-ins for the outside code the scripts name: ads (Advertisement keeps the id), the
 // notification plugin (keeps the list of scheduled notifications), the tweening plugin (iTween
-// really moves and turns the object over the given seconds), UnityScript's parseFloat and the
-// night-vision camera effect (a behaviour that does nothing).
+// really moves and turns the object over the given seconds) and the night-vision camera effect
+// (a behaviour that does nothing).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,14 +29,6 @@ namespace Assets.SimpleAndroidNotifications
 		}
 
 		public static void CancelAll() { scheduled.Clear(); }
-	}
-}
-
-namespace UnityScript.Lang
-{
-	public static class UnityBuiltins
-	{
-		public static float parseFloat(float value) { return value; }
 	}
 }
 
