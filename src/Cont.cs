@@ -2033,5 +2033,4 @@ public class Cont : MonoBehaviour {
         Application.Quit();
     }
     #endregion
-    public virtual void Main() {}
 }

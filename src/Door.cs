@@ -30,8 +30,4 @@ public class Door:Interactive{
 		work=false;
 		}
 	}
-
-	public override void Main () {
-	
-	}
 }

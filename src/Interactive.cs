@@ -13,7 +13,4 @@ public class Interactive : MonoBehaviour {
 
 	public virtual void Close (){
 	}
-
-	public virtual void Main (){
-	}
 }

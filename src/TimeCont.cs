@@ -21,10 +21,6 @@ public class TimeCont : MonoBehaviour
 
     public float timer;
 
-    public TimeCont()
-    {
-    }
-
     /// <summary>
     /// The current device time is read before the saved date is compared with it.
     /// </summary>
@@ -181,9 +177,5 @@ public class TimeCont : MonoBehaviour
                 diffInSeconds = 0;
             }
         yield break;
-    }
-
-    public virtual void Main()
-    {
     }
 }

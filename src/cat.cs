@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-#pragma warning disable 108
 /// <summary>
 /// Cat that wanders between posMin and posMax, reacts to the player and runs the play, caress and
 /// pick-up actions. cAction indexes playerSettings: 0 walk, 1-2 idle, 3-5 player actions.

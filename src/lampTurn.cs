@@ -1,7 +1,6 @@
 using UnityEngine;
 
 
-#pragma warning disable 108
 [System.Serializable]
 public class lampTurn : MonoBehaviour
 {
