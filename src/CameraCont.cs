@@ -27,9 +27,7 @@ public class CameraCont : MonoBehaviour
         startPos = transform.position;
         // The frame wait lets the player be placed before the camera centres on it.
         yield return new WaitForEndOfFrame();
-        float x;
-        Vector3 v;
-        transform.position = v = new Vector3(x = Cont.use.player.transform.position.x, (v = transform.position).y, v.z);
+        transform.position = new Vector3(Cont.use.player.transform.position.x, transform.position.y, transform.position.z);
     }
 
     virtual public void Update()
@@ -50,9 +48,7 @@ public class CameraCont : MonoBehaviour
                         {
                             if (Cont.use.helpText[0] == string.Empty && !Cont.use.menu)
                             {                            
-                                float v;
-                                Vector3 v2;
-                                transform.position = v2 = new Vector3(v = Scroll(transform.position.x, camLimit, 7, true), (v2 = transform.position).y, v2.z);
+                                transform.position = new Vector3(Scroll(transform.position.x, camLimit, 7, true), transform.position.y, transform.position.z);
                             }
                         }else{
                             transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, startPos.y, startPos.z), 10 * Time.deltaTime);  
@@ -61,9 +57,7 @@ public class CameraCont : MonoBehaviour
                         transform.position = Vector3.MoveTowards(transform.position, custom, 10 * Time.deltaTime);
                     }
                 }else{
-                    float n;
-                    Vector3 v3;
-                    transform.position = v3 = new Vector3(n = 0, (v3 = transform.position).y, v3.z);
+                    transform.position = new Vector3(0, transform.position.y, transform.position.z);
                 }
             }
         }

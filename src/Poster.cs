@@ -83,21 +83,19 @@ public class Poster : MonoBehaviour
         {
             lightObj.enabled = true;
             ResetColor();
-            int n;
             Color c = lightObj.color; 
             
             // The highlight starts fully transparent and then fades in toward colorTarget.
-            c.a = n = 0;
+            c.a = 0;
             lightObj.color = c;
 
             active = true;
         }else{
             colorTarget.a = 0;
-            int n2;
-            Color c2 = lightObj.color; 
+            Color c = lightObj.color; 
             
-            c2.a = n2 = 0;
-            lightObj.color = c2;
+            c.a = 0;
+            lightObj.color = c;
 
             active = false;
         }

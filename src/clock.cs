@@ -12,7 +12,7 @@ public class clock : MonoBehaviour
     {
         if (TimeCont.use.time[1] == 112)
         {
-            ((MeshRenderer)GetComponent(typeof(MeshRenderer))).material.SetTexture("_MainTex", earth);
+            GetComponent<MeshRenderer>().material.SetTexture("_MainTex", earth);
         }
     }
 
@@ -23,16 +23,16 @@ public class clock : MonoBehaviour
         // per degree is 360 degrees in an hour, and 6 degrees per second for the second hand; +90
         // aligns zero.
         double n = time / 120 + 90;
-        Vector3 v;
-        obj[0].transform.eulerAngles = v = new Vector3((v = obj[0].transform.eulerAngles).x, v.y, (float)n);
+        Vector3 v = obj[0].transform.eulerAngles;
+        obj[0].transform.eulerAngles = new Vector3(v.x, v.y, (float)n);
 
         double n1 = time / 10 + 90;
-        Vector3 v1;
-        obj[1].transform.eulerAngles = v1 = new Vector3((v1 = obj[1].transform.eulerAngles).x, v1.y, (float)n1);
+        Vector3 v1 = obj[1].transform.eulerAngles;
+        obj[1].transform.eulerAngles = new Vector3(v1.x, v1.y, (float)n1);
 
         double n2 = time * 6 + 90 + (TimeCont.use.timer * 6);
-        Vector3 v2;
-        obj[2].transform.eulerAngles = v2 = new Vector3((v2 = obj[2].transform.eulerAngles).x, v2.y, (float)n2);
+        Vector3 v2 = obj[2].transform.eulerAngles;
+        obj[2].transform.eulerAngles = new Vector3(v2.x, v2.y, (float)n2);
     }
 
     virtual public void OnMouseDown()
