@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Serializable so the Unity inspector can edit these fields.
 /// </summary>
-[global::System.Serializable]
+[System.Serializable]
 public class ChildEvent : Event
 {
     public Font font;

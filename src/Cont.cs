@@ -197,7 +197,7 @@ public class Cont : MonoBehaviour {
             loaded = true;
         }
         if (PlayerPrefs.HasKey("sync")) {
-            syncLog = PlayerPrefs.GetString("sync").Split(";"[0]);
+            syncLog = PlayerPrefs.GetString("sync").Split(';');
         }
         data.pillowTimer = RestoreScript.Restore(data.pillowTimer, pc.item[0].item.Length);
         data.shop = RestoreScript.Restore(data.shop, pc.item.Length);
@@ -211,9 +211,9 @@ public class Cont : MonoBehaviour {
             data.figures = new int[0];
         }
         data.figures = RestoreScript.Restore(data.figures, figures.Length);
-        data.events = RestoreScript.Restore(data.events, ((EventsCont)GetComponent(typeof(EventsCont))).events.Length);
+        data.events = RestoreScript.Restore(data.events, GetComponent<EventsCont>().events.Length);
         data.shop[3].items[0].stat = true;
-        if (data.lampStat == null || data.lampStat != null && data.lampStat.Length == 0) {
+        if (data.lampStat == null || data.lampStat.Length == 0) {
             data.lampStat = new bool[2];
             Debug.Log("lampStat Restored");
         }
@@ -471,16 +471,14 @@ public class Cont : MonoBehaviour {
             cloudOffset.x += Time.deltaTime * 0.05f;
             cloud.material.mainTextureOffset = cloudOffset;
             if (cloud.material.mainTextureOffset.x > 1) {
-                int o = 0;
-                cloud.material.mainTextureOffset = new Vector2(o, cloud.material.mainTextureOffset.y);
+                cloud.material.mainTextureOffset = new Vector2(0, cloud.material.mainTextureOffset.y);
             }
             if (snowStat) {
                 cloudOffset = cloud.material.mainTextureOffset;
                 cloudOffset.y += Time.deltaTime * 0.3f;
                 cloud.material.mainTextureOffset = cloudOffset;
                 if (cloud.material.mainTextureOffset.y > 1) {
-                    int o = 0;
-                    cloud.material.mainTextureOffset = new Vector2(cloud.material.mainTextureOffset.x, o);
+                    cloud.material.mainTextureOffset = new Vector2(cloud.material.mainTextureOffset.x, 0);
                 }
             }
         }
@@ -506,8 +504,7 @@ public class Cont : MonoBehaviour {
             float winOffs = (0.2f - ((CameraCont.use.transform.position.x + 3.75f) / 35));
             times[cTime].winMaterial.mainTextureOffset = new Vector2(winOffs, times[cTime].winMaterial.mainTextureOffset.y);
         } else {
-            int winOffs = 0;
-            times[cTime].winMaterial.mainTextureOffset = new Vector2(winOffs, times[cTime].winMaterial.mainTextureOffset.y);
+            times[cTime].winMaterial.mainTextureOffset = new Vector2(0, times[cTime].winMaterial.mainTextureOffset.y);
         }
         //Выделение кнопки меню
         if (menu) {
@@ -798,7 +795,7 @@ public class Cont : MonoBehaviour {
         StartCoroutine(ResetText(1));
         string t = Localization.GetText(pc.co.actions[2].actions[v].nameNum);
         if (tNum == 82) {
-            t = t.Split(" "[0])[0];
+            t = t.Split(' ')[0];
         }
         actionEvents[0].@event.name = t;
         actionEvents[0].@event.text = Localization.GetText(pc.co.actions[2].actions[v].aboutNum) + "\n" + Localization.GetText(tNum) + "?";
@@ -879,7 +876,7 @@ public class Cont : MonoBehaviour {
         }
         if (data.doorEvent > 0) {
             data.cEvent = data.doorEvent;
-            ((MainEvent)EventsCont.use.events[data.doorEvent - 1]).Start();
+            EventsCont.use.events[data.doorEvent - 1].Start();
             yield return new WaitForEndOfFrame();
             data.doorEvent = 0;
         }
@@ -1271,10 +1268,8 @@ public class Cont : MonoBehaviour {
         }
     }
     public virtual void MenuRenderer(Action[] v, string title) {
-        int j;
-        j = 0;
+        int j = 0;
         int k = v.Length;
-        j = 0;
         while (j < v.Length) {
             if (v[j].hide) {
                 k--;
@@ -2005,13 +2000,11 @@ public class Cont : MonoBehaviour {
             SetPush((int)o, Localization.GetText(101));
             //время до еды, заказов
             if (data.eat.order && data.eat.timer > 0 && data.eat.timer < o) {
-                SetPush((int)data.eat.timer, string.Format(Localization.GetText(108), Localization.GetText(pc.co.actions[2].actions[data.cEat].nameNum).Split(" "[0])[0]));
+                SetPush((int)data.eat.timer, string.Format(Localization.GetText(108), Localization.GetText(pc.co.actions[2].actions[data.cEat].nameNum).Split(' ')[0]));
             }
-            i = 0;
 
             for (i = 0; i < data.shop.Length; i++) {
-                int j = 0;
-                for (j = 0; j < data.shop[i].items.Length; j++) {
+                for (int j = 0; j < data.shop[i].items.Length; j++) {
                     if (data.shop[i].items[j].order && data.shop[i].items[j].timer > 0 && data.shop[i].items[j].timer < o) {
                         SetPush((int)data.shop[i].items[j].timer, string.Format(Localization.GetText(108), Localization.GetText(pc.item[i].item[j].nameNum)));
                     }

@@ -1,7 +1,7 @@
 using System;
 
-[global::System.Serializable]
-public class GameData : object
+[System.Serializable]
+public class GameData
 {
     public string name;
 

@@ -17,13 +17,12 @@ public class Loading : MonoBehaviour {
 		
 		// sync		
 		if(PlayerPrefs.HasKey ("sync")){	
-			syncLog=PlayerPrefs.GetString("sync").Split(";"[0]);
+			syncLog=PlayerPrefs.GetString("sync").Split(';');
 			
 			if (syncLog.Length>3){				
 				
 				// Check					
-				string url=null;
-				url=string.Format(server+"getNum.php?log={0}&pass={1}",System.Uri.EscapeDataString(syncLog[0]), System.Uri.EscapeDataString(syncLog[1]));
+				string url=string.Format(server+"getNum.php?log={0}&pass={1}",System.Uri.EscapeDataString(syncLog[0]), System.Uri.EscapeDataString(syncLog[1]));
 				url+="&t="+Random.value;
 				
 				WWW www= new WWW(url);

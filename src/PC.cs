@@ -236,7 +236,7 @@ public class PC : MonoBehaviour {
 					// Cards scrolled past the left edge are skipped, except the open card, which
 					// always draws.
 					if (openItem == i || r.x >= Screen.width / 2 - Cont.guiX * 1.675f) {
-						object b = null;
+						bool b = false;
 						if (r.x <= Screen.width / 2 + Cont.guiX * 0.6f) {
 							GUI.Label (new Rect (r.x, r.y + Cont.guiX * 1.25f, r.width, r.height - Cont.guiX * 0.5f), Localization.GetText (v [i - 1].nameNum));
 							if (im != null || v[i - 1].price != 0) {
@@ -290,7 +290,7 @@ public class PC : MonoBehaviour {
 								GUI.DrawTextureWithTexCoords (new Rect (r.x + pos, r.y, s, r.height), v [i - 1].tex, new Rect (0, 0, s / Cont.guiX / (1.25f - v[i - 1].texDiff*2), 1));
 							}
 						}
-						if (b != null && (bool)b) {
+						if (b) {
 							if (v[i - 1].eventNum == 0) {
 								if (main) {
 									openMainItem = i;

@@ -8,8 +8,8 @@ public class PillowsGroup : MonoBehaviour {
 	public Transform targetGUI;
 
 	void  Reset (){				
-		co=(ClickObject) GetComponent(typeof(ClickObject));		
-		pc=(PC) FindObjectOfType(typeof(PC));
+		co=GetComponent<ClickObject>();		
+		pc=FindObjectOfType<PC>();
 
 		co.actions=new MainActions[pc.item[0].item.Length];
 		

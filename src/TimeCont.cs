@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The time arrays hold year, day of year, hour, minute and second, in that order.
 /// </summary>
-[global::System.Serializable]
+[System.Serializable]
 public class TimeCont : MonoBehaviour
 {
     public int[] diff;
@@ -45,9 +45,9 @@ public class TimeCont : MonoBehaviour
     {
         this.timer += Time.deltaTime;
         // The clock advances one whole second per tick and drops the fraction above one second.
-        if (!(this.timer < (float)1))
+        if (!(this.timer < 1))
         {
-            this.timer = (float)0;
+            this.timer = 0;
             this.time[4]++;
             if (this.time[4] >= 60)
             {
@@ -78,10 +78,7 @@ public class TimeCont : MonoBehaviour
     {
         this.oldTime = new int[5];
         int i = 0;
-        string[] array = PlayerPrefs.GetString("date").Split(new char[]
-        {
-            ";"[0]
-        });
+        string[] array = PlayerPrefs.GetString("date").Split(';');
         // Parsing runs only when the saved string splits into six parts, the five numbers plus the
         // empty piece after the trailing separator.
         while (i < this.oldTime.Length && array.Length - 1 == this.oldTime.Length)
@@ -98,12 +95,10 @@ public class TimeCont : MonoBehaviour
     public virtual void SaveDate()
     {
         string text = null;
-        int[] array = this.time;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < this.time.Length; i++)
         {
-            int num = array[i];
             // Each value gets a trailing ";", so "2024;100;13;5;9;" splits into six parts.
-            text = text + num + ";";
+            text = text + this.time[i] + ";";
         }
         PlayerPrefs.SetString("date", text);
     }
@@ -111,11 +106,10 @@ public class TimeCont : MonoBehaviour
     public virtual IEnumerator DateDiff()
     {
         diff = new int[5];
-        int i;
         // The time fields are subtracted from the seconds upward, borrowing from the next larger
         // field when one goes negative.
-        i = default(int);
-            while (i < ((Array)time).Length)
+        int i = 0;
+            while (i < time.Length)
             {
                 diff[i] = time[i];
                 i++;

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 
-[global::System.Serializable]
-public class Times : object
+[System.Serializable]
+public class Times
 {
     public string name;
 
