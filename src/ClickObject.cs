@@ -382,18 +382,18 @@ public class ClickObject : MonoBehaviour
                         shift = 1.45f;
                     }else{
                         shift = 1.15f;
-                        string n1 = null;
+                        string label;
                         
                         if (v[i].nextSelect > 0)
                         {
                             // The side button shows an arrow toward the sublist for branches and
                             // "?" for help text.
-                            n1 = (cS > 0? ">": "<");
+                            label = (cS > 0? ">": "<");
                         }else{
-                            n1 = "?";
+                            label = "?";
                         }
 
-                        if (GUI.Button(new Rect(c.cCurrect.x + Cont.guiX * 1.25f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.3f, Cont.guiX * 0.5f), n1))
+                        if (GUI.Button(new Rect(c.cCurrect.x + Cont.guiX * 1.25f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.3f, Cont.guiX * 0.5f), label))
                         {
                             StartCoroutine(c.ButtonClick());
 

@@ -954,14 +954,14 @@ public class Cont : MonoBehaviour {
         }
         GUI.skin = skin;
         if (cPoster != -1 || cFigure != -1) {
-            int t3 = 0;
+            int titleNum;
             if (cPoster != -1) {
-                t3 = 174;
+                titleNum = 174;
             } else {
-                t3 = 236;
+                titleNum = 236;
             }
             RenderWindow(new Vector2(Screen.width / 2 - guiX, -guiX * 1.4f), new Vector2(guiX * 2, guiX * 2), 0.75f, string.Empty);
-            GUI.Label(new Rect(Screen.width / 2 - guiX, guiX * 0.125f, guiX * 2, guiX), Localization.GetText(t3), TextStyle);
+            GUI.Label(new Rect(Screen.width / 2 - guiX, guiX * 0.125f, guiX * 2, guiX), Localization.GetText(titleNum), TextStyle);
             if (cPosterPlace != -1 || cFigurePlace != -1) {
                 if (GUI.Button(new Rect(0, Screen.height - guiX / 2, Screen.width / 3, guiX / 2), Localization.GetText(3))) {
                     if (cPosterPlace != -1) {

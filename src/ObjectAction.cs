@@ -5,6 +5,6 @@ public class  ObjectAction : Action{
 	
 	public string  messageHimself;//внутренние функции	
 	public int  num;
-	public bool  disableAction=true;//false - работает если состояние кнопки не измен€етс€
+	public bool  disableAction=true;//false - работает если состояние кнопки не изменяется
 			
 }

@@ -154,21 +154,15 @@ public class Player : MonoBehaviour
 		else if (v == 3)
 		{
 			StartCoroutine(Action(3, null));
-			if (v == 3)
-			{
-				Sleep(true);
-			}
+			Sleep(true);
 		}
 		else if (v > 4 && v < 8)
 		{
-			// Cat play starts from a fixed spot next to the cat; x and z are set in turn on the
-			// current position.
+			// Cat play starts from a fixed spot next to the cat.
 			Vector3 pos = transform.position;
 			pos.x = 2;
+			pos.z = -5.5f;
 			transform.position = pos;
-			Vector3 pos2 = transform.position;
-			pos2.z = -5.5f;
-			transform.position = pos2;
 			StartCoroutine(c.catObject.PlayerAction(v - 4));
 		}
 		cAction2 = v;

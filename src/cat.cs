@@ -212,14 +212,14 @@ public class cat : MonoBehaviour
 		}
 		else
 		{
-			var target = playerSettings[v].anim[Random.Range(0, playerSettings[v].anim.Length)];
+			var clip = playerSettings[v].anim[Random.Range(0, playerSettings[v].anim.Length)];
 			if (smooth)
 			{
-				a.CrossFade(target.name, 0.5f);
+				a.CrossFade(clip.name, 0.5f);
 			}
 			else
 			{
-				a.Play(target.name);
+				a.Play(clip.name);
 			}
 		}
 	}
