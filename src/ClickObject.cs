@@ -491,7 +491,7 @@ public class ClickObject : MonoBehaviour
 
     virtual public bool NextList(ObjectAction v, int i)
     {
-        int n;
+        bool opened;
 
         // A disabled branch does not open; the caller then treats it as a leaf.
         if (v.nextSelect == 1 && v.enabled)
@@ -500,17 +500,17 @@ public class ClickObject : MonoBehaviour
             cChildAction = i;
             cChildAction2 = -1;
 
-            n = 1;
+            opened = true;
         }
         else if (v.nextSelect == 2 && v.enabled)
         {
             cChildAction2 = i;
-			n = 1;
+			opened = true;
 		}else{
-			n = 0;
+			opened = false;
 		}
 
-		return (n != 0);
+		return opened;
     }
 
     /// <summary>
