@@ -57,18 +57,11 @@ public class Player : MonoBehaviour
 				{
 					// While the door event is active, need 2 drains at 100 times the magnitude of
 					// its rate, and always downward, whatever the sign of coof.
-					if (c.data.doorEvent > 0 && i == 2)
-					{
-						states[i].current -= TimeCont.use.diffInSeconds * Mathf.Abs(states[i].coof * 100);
-					}
-					else
-					{
-						states[i].current -= TimeCont.use.diffInSeconds * states[i].coof;
-					}
+					float rate = (c.data.doorEvent > 0 && i == 2) ? Mathf.Abs(states[i].coof * 100) : states[i].coof;
+					states[i].current -= TimeCont.use.diffInSeconds * rate;
 					// current / rate is negative here and gives how many seconds ago the need ran
 					// out; the most negative one is kept, so deadState is the need that emptied
 					// first.
-					float rate = (c.data.doorEvent > 0 && i == 2) ? Mathf.Abs(states[i].coof * 100) : states[i].coof;
 					if (states[i].current < 0 && (states[i].current / rate) < minTime)
 					{
 						minTime = (float)(states[i].current / rate);
